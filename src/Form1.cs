@@ -366,6 +366,29 @@ namespace MSRecover
 
         public void UpdateLicenseInfo(bool bStart)
         {
+            LicSettings lic = GetLicInfo(true);
+            g_bLicenseLocal = lic.IsLocal;
+            IsLicenseIsValid = !String.IsNullOrEmpty(lic.name) && !String.IsNullOrEmpty(lic.pass);
+            IsExpired = !IsLicenseIsValid && !g_bLicenseLocal;
+            if (IsLicenseIsValid)
+            {
+                labelLicenseStatus.Text = "Registered to " + lic.name;
+            }
+            else if (g_bLicenseLocal)
+            {
+                // Unregistered, lic.date is the trial's start in seconds since 1970.
+                int secondsUsed = (int)DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds - System.Convert.ToInt32(lic.date);
+                labelLicenseStatus.Text = String.Format("Trial version: {0} days left", 30 - secondsUsed / (24 * 60 * 60));
+            }
+            else
+            {
+                labelLicenseStatus.Text = "Trial expired: click to register";
+            }
+            if (bStart && IsExpired)
+            {
+                LicensePage dlg = new LicensePage();
+                dlg.ShowDialog();
+            }
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -396,6 +419,7 @@ namespace MSRecover
             m_scanner.ProgressUpdated += state_ProgressUpdated;
             m_scanner.ScanFinished += state_ScanFinished;
             m_scanner.StartScan();
+            timerUpdate.Start();
 
         }
 
@@ -411,6 +435,7 @@ namespace MSRecover
                     {
                         // Pulls the last batch of results into the tree before controls are
                         // re-enabled.
+                        timerUpdate.Stop();
                         timerUpdate_Tick(null, null);	// Final Update before process done
                         buttonRestore.Enabled = true;
                         buttonScan.Enabled = true;
