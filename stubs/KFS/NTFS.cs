@@ -67,7 +67,7 @@ namespace KFS.FileSystems.NTFS
         public ulong RecordNum { get { return (ulong)m_entry.SelfIndex; } }
         public ulong ParentDirectory { get { return m_name == null ? 0 : (ulong)m_name.ParentDirectory.RecordIndex; } }
         public ulong Size { get { return m_data == null ? 0 : (ulong)m_data.ContentLength; } }
-        public DateTime LastModified { get { return m_entry.Attributes.OfType<StandardInformationAttribute>().First().ModificationTime; } }
+        public DateTime LastModified { get { return m_entry.Attributes.OfType<StandardInformationAttribute>().First().ModificationTime.ToLocalTime(); } }
         public FileRecoveryStatus ChanceOfRecovery { get; set; }
 
         /// <summary>

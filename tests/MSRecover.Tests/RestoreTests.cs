@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using KFS.FileSystems;
 using Xunit;
@@ -23,11 +24,17 @@ namespace MSRecover.Tests
             Assert.Equal(1.0, queue.m_progress);
         }
 
+        private static List<IFileSystemNode> Files(params string[] deleted)
+        {
+            Volumes.Make(deleted);
+            return Volumes.Scan().Select(f => f.GetFileSystemNode()).ToList();
+        }
+
         [Fact]
         public void RestoreWritesTheOriginalBytesToTheFolder()
         {
             string dir = Volumes.NewFolder();
-            Restore(dir, Volumes.Scan("docs/a.txt", "docs/b.bin"), false);
+            Restore(dir, Files("docs/a.txt", "docs/b.bin"), false);
 
             Assert.Equal(File.ReadAllBytes(Path.Combine(Volumes.Folder, "docs", "a.txt")), File.ReadAllBytes(Path.Combine(dir, "a.txt")));
             Assert.Equal(File.ReadAllBytes(Path.Combine(Volumes.Folder, "docs", "b.bin")), File.ReadAllBytes(Path.Combine(dir, "b.bin")));
@@ -44,7 +51,7 @@ namespace MSRecover.Tests
             Environment.CurrentDirectory = Volumes.NewFolder();
             try
             {
-                Restore(temp, Volumes.Scan("docs/b.bin"), true);
+                Restore(temp, Files("docs/b.bin"), true);
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Volumes.Folder, "docs", "b.bin")), File.ReadAllBytes(Path.Combine("E:", "docs", "b.bin")));
                 Assert.False(File.Exists(Path.Combine(temp, "b.bin")));
             }
@@ -58,7 +65,7 @@ namespace MSRecover.Tests
         public void AFileThatCannotBeWrittenIsSkippedAndNotCounted()
         {
             // The target folder is a file, so nothing can be written below it.
-            Restore(Path.Combine(Volumes.Folder, "keep.txt"), Volumes.Scan("docs/a.txt"), false);
+            Restore(Path.Combine(Volumes.Folder, "keep.txt"), Files("docs/a.txt"), false);
             Assert.Equal(0, m_nFiles);
             Assert.Equal(1, m_nFinished);
         }

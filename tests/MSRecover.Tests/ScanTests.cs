@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using KFS.Disks;
 using KFS.FileSystems;
+using DiscUtils.Ntfs;
 using Xunit;
 
 namespace MSRecover.Tests
@@ -29,6 +32,29 @@ namespace MSRecover.Tests
             Assert.Equal(1.0, scanner.Progress);
             Assert.Equal(1, nFinished);
             Assert.NotEqual(Thread.CurrentThread, finishedOn);
+        }
+
+        [Fact]
+        public void AFileWhoseClustersALiveFileHoldsIsCompletelyOverwritten()
+        {
+            // A deleted copy of the live b.bin's record, in the free record 40.
+            string image = Volumes.Make();
+            using (FileStream stream = new FileStream(image, FileMode.Open))
+            using (NtfsFileSystem ntfs = new NtfsFileSystem(stream))
+            using (Stream mft = ntfs.OpenFile("$MFT", FileMode.Open, FileAccess.ReadWrite))
+            {
+                byte[] record = new byte[1024];
+                mft.Position = (ntfs.GetFileId("docs\\b.bin") & 0xFFFFFFFFFFFF) * 1024;
+                mft.Read(record, 0, record.Length);
+                record[0x16] &= 0xFE;
+                BitConverter.GetBytes(40).CopyTo(record, 0x2C);
+                mft.Position = 40 * 1024;
+                mft.Write(record, 0, record.Length);
+            }
+
+            INodeMetadata file = Volumes.Scan().Single();
+            Assert.Equal("E:\\docs\\b.bin", file.GetFileSystemNode().Path);
+            Assert.Equal(FileRecoveryStatus.BadChanceOverwriteFull, file.ChanceOfRecovery);
         }
     }
 }

@@ -23,11 +23,20 @@ namespace MSRecover.Tests
     /// </summary>
     static class Volumes
     {
+        // Everything a run writes, deleted when it ends.
+        private static readonly string Root = MakeRoot();
         public static readonly string Folder = MakeFolder();
+
+        static string MakeRoot()
+        {
+            string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "msrecover-" + Guid.NewGuid().ToString("N"))).FullName;
+            AppDomain.CurrentDomain.DomainUnload += delegate { Directory.Delete(root, true); };
+            return root;
+        }
 
         public static string NewFolder()
         {
-            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "msrecover-" + Guid.NewGuid().ToString("N"))).FullName;
+            return Directory.CreateDirectory(Path.Combine(Root, Guid.NewGuid().ToString("N"))).FullName;
         }
 
         static string MakeFolder()
@@ -44,25 +53,24 @@ namespace MSRecover.Tests
 
         public static string Make(params string[] deleted)
         {
-            string image = Path.Combine(Path.GetTempPath(), "msrecover-" + Guid.NewGuid().ToString("N") + ".img");
+            string image = Path.Combine(Root, Guid.NewGuid().ToString("N") + ".img");
             Assert.Equal(0, MakeVolume.Program.Main(new[] { image, Folder }.Concat(deleted).ToArray()));
             Environment.SetEnvironmentVariable("KFS_VOLUMES", "E=" + image);
             return image;
         }
 
         /// <summary>
-        /// The deleted files a finished scan of a new volume lists.
+        /// The deleted files that a finished scan of the last volume made lists.
         /// </summary>
-        public static List<IFileSystemNode> Scan(params string[] deleted)
+        public static List<INodeMetadata> Scan()
         {
-            Make(deleted);
             Disk disk = DiskLoader.LoadLogicalVolumes()[0];
             Scanner scanner = new Scanner(disk.ToString(), disk.FS);
             ManualResetEvent done = new ManualResetEvent(false);
             scanner.ScanFinished += delegate { done.Set(); };
             scanner.StartScan();
             Assert.True(done.WaitOne(30000));
-            return scanner.GetDeletedFiles().Select(f => f.GetFileSystemNode()).OrderBy(f => f.Path).ToList();
+            return scanner.GetDeletedFiles().OrderBy(f => f.GetFileSystemNode().Path).ToList();
         }
     }
 
