@@ -208,6 +208,7 @@ namespace MSRecover
         public Object objWelsaRexSrv;
 
 		private Font _childFont;
+		private SolidBrush m_rowBrush = new SolidBrush(Color.White);
 
 		private class ListItemTag
         {
@@ -842,7 +843,8 @@ namespace MSRecover
 					e.Font = _childFont;
 					// The row background uses the node's colour, which is the recovery colour for
 					// files and white for folders.
-					e.BackgroundBrush = new System.Drawing.SolidBrush(nm.BackColor);
+					m_rowBrush.Color = nm.BackColor;
+					e.BackgroundBrush = m_rowBrush;
 				}
 			}
 		}
