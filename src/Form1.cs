@@ -545,8 +545,7 @@ namespace MSRecover
                                 {
                                     foreach (var foldPath in m_exclusionFolders)
                                     {
-                                        String path = foldPath;
-                                        String pathLow = path.ToLower();
+                                        String pathLow = foldPath.ToLower();
                                         String pathNodeLow = node.Path.ToLower();
                                         if (pathNodeLow.IndexOf(pathLow) == 0)
                                         {
@@ -563,8 +562,7 @@ namespace MSRecover
                                 {
                                     foreach (var extPath in m_exclusionExtensions)
                                     {
-                                        String ext = extPath;
-                                        String extLow = ext.ToLower();
+                                        String extLow = extPath.ToLower();
                                         String pathNodeLow = node.Path.ToLower();
                                         if (pathNodeLow.EndsWith(extLow))
                                         {
