@@ -42,7 +42,7 @@ namespace Aga.Controls.Tree.NodeControls
         internal override void Draw(TreeNodeAdv node, Graphics g, Rectangle bounds, Font font)
         {
             bool bChecked = (CheckState)GetValue(node) == CheckState.Checked;
-            ControlPaint.DrawCheckBox(g, bounds.X, bounds.Y + 2, 13, 13, bChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
+            ControlPaint.DrawCheckBox(g, bounds.X, bounds.Y + 2, Width, Width, bChecked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
         }
 
         internal void Flip(TreeNodeAdv node)
@@ -64,7 +64,7 @@ namespace Aga.Controls.Tree.NodeControls
             Image image = GetValue(node) as Image;
             if (image != null)
             {
-                g.DrawImage(image, bounds.X, bounds.Y + 1, 16, 16);
+                g.DrawImage(image, bounds.X, bounds.Y + 1, Width, Width);
             }
         }
     }
