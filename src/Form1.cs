@@ -45,8 +45,8 @@ namespace MSRecover
         private NodeTextBox _nodeSize;
         private NodeTextBox _nodeTime;
         private NodeTextBox _nodeHealth;
-        public List<string> m_exclusionFolders;
-        public List<string> m_exclusionExtensions;
+        public List<string> m_filterFolders;
+        public List<string> m_filterExtensions;
 
         private System.Collections.Generic.Dictionary<KFS.FileSystems.FileRecoveryStatus, String> _recoveryDescriptions = new System.Collections.Generic.Dictionary<FileRecoveryStatus, String>() {
 			{ KFS.FileSystems.FileRecoveryStatus.Unknown, "Unknown" },
@@ -405,8 +405,8 @@ namespace MSRecover
             Disk disk = m_disks[listDisks.SelectedIndex];
             // Filters are read when a scan starts, so changes made in the filter dialogs apply
             // from the next scan.
-            m_exclusionFolders = SubFolders.loadSubFolders();
-            m_exclusionExtensions = SubExts.loadSubExts();
+            m_filterFolders = SubFolders.loadSubFolders();
+            m_filterExtensions = SubExts.loadSubExts();
 
             // Processing
             treeViewAdv1.BeginUpdate();
@@ -523,67 +523,67 @@ namespace MSRecover
                         {
                             IFileSystemNode node = nm.GetFileSystemNode();
 
-                            bool bAvoidGood = true;
+                            bool bHidden = true;
                             // A file is shown only when each non-empty filter matches it: its path
                             // starts with one of the folders, and it ends with one of the
                             // extensions. Matching is case-insensitive through ToLower. With both
                             // lists empty, everything is shown.
-                            if (m_exclusionFolders.Count == 0 && m_exclusionExtensions.Count == 0)
+                            if (m_filterFolders.Count == 0 && m_filterExtensions.Count == 0)
                             {
-                                bAvoidGood = false;
+                                bHidden = false;
                             }
                             else
                             {
-                                bool bVisualFolder = true;
-                                bool bVisualExtension = true;
+                                bool bHiddenByFolder = true;
+                                bool bHiddenByExtension = true;
 
-                                if (m_exclusionFolders.Count == 0)
+                                if (m_filterFolders.Count == 0)
                                 {
-                                    bVisualFolder = false;
+                                    bHiddenByFolder = false;
                                 }
                                 else
                                 {
-                                    foreach (var foldPath in m_exclusionFolders)
+                                    foreach (var foldPath in m_filterFolders)
                                     {
                                         String pathLow = foldPath.ToLower();
                                         String pathNodeLow = node.Path.ToLower();
                                         if (pathNodeLow.IndexOf(pathLow) == 0)
                                         {
-                                            bVisualFolder = false;
+                                            bHiddenByFolder = false;
                                             break;
                                         }
                                     }
                                 }
-                                if (m_exclusionExtensions.Count == 0)
+                                if (m_filterExtensions.Count == 0)
                                 {
-                                    bVisualExtension = false;
+                                    bHiddenByExtension = false;
                                 }
                                 else
                                 {
-                                    foreach (var extPath in m_exclusionExtensions)
+                                    foreach (var extPath in m_filterExtensions)
                                     {
                                         String extLow = extPath.ToLower();
                                         String pathNodeLow = node.Path.ToLower();
                                         if (pathNodeLow.EndsWith(extLow))
                                         {
-                                            bVisualExtension = false;
+                                            bHiddenByExtension = false;
                                             break;
                                         }
                                     }
                                 }
 
                                 // Either non-empty list without a match hides the file.
-                                if (bVisualFolder || bVisualExtension)
+                                if (bHiddenByFolder || bHiddenByExtension)
                                 {
-                                    bAvoidGood = true;
+                                    bHidden = true;
                                 }
                                 else
                                 {
-                                    bAvoidGood = false;
+                                    bHidden = false;
                                 }
                             }
 
-                            if (bAvoidGood == false)
+                            if (bHidden == false)
                             {
                                 treeViewAdv1.BeginUpdate();
                                 string path = node.Path;
