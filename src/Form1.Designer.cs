@@ -68,7 +68,7 @@ namespace MSRecover
             this.buttonScan.TabIndex = 1;
             this.buttonScan.Text = "Start Scan";
             this.buttonScan.UseVisualStyleBackColor = true;
-            this.buttonScan.Click += new System.EventHandler(this.button1_Click);
+            this.buttonScan.Click += new System.EventHandler(this.buttonScan_Click);
             // 
             // progress
             // 
@@ -127,7 +127,7 @@ namespace MSRecover
             this.buttonRestore.TabIndex = 7;
             this.buttonRestore.Text = "Restore Files";
             this.buttonRestore.UseVisualStyleBackColor = true;
-            this.buttonRestore.Click += new System.EventHandler(this.button4_Click);
+            this.buttonRestore.Click += new System.EventHandler(this.buttonRestore_Click);
             // 
             // pictureBox1
             // 

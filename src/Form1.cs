@@ -392,7 +392,7 @@ namespace MSRecover
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonScan_Click(object sender, EventArgs e)
         {
 			// Scan button
             if (listDisks.SelectedIndex == -1)
@@ -761,7 +761,7 @@ namespace MSRecover
             }
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void buttonRestore_Click(object sender, EventArgs e)
         {
             // Restore files...
             if (m_scanner == null)

@@ -115,7 +115,7 @@ namespace MSRecover.Tests
         {
             Form1 form = new Form1();
             form.Show();
-            Call(form, "button1_Click", null, EventArgs.Empty);
+            Call(form, "buttonScan_Click", null, EventArgs.Empty);
             Label state = (Label)Get(form, "labelState");
             Stopwatch watch = Stopwatch.StartNew();
             while (state.Text != "Search completed" && watch.ElapsedMilliseconds < 30000)
